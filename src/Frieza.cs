@@ -12,7 +12,6 @@ using RoR2.Projectile;
 using UnityEngine;
 using UnityEngine.Networking;
 
-using AK;
 
 
 namespace Frieza

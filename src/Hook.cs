@@ -1,17 +1,13 @@
 using BepInEx;
 using BepInEx.Configuration;
 using EntityStates;
-using EntityStates.Commando.CommandoWeapon;
-using EntityStates.Mage.Weapon;
 using UnityEngine;
 using UnityEngine.Networking;
-using R2API.Networking;
-using R2API.Networking.Interfaces;
 using R2API;
 using R2API.Utils;
 using RoR2;
 using RoR2.Projectile;
-using DBZUtilities;
+using DBZUtils;
 
 namespace Frieza
 {

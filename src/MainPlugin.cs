@@ -732,7 +732,7 @@ namespace Frieza
 			powerupSkillDef.requiredStock = 0;
 			powerupSkillDef.stockToConsume = 0;
 			powerupSkillDef.icon = Assets.MainAssetBundle.LoadAsset<Sprite>("utility");
-			powerupSkillDef.skillDescriptionToken = "_POWERUP_DESCRIPTION";
+			powerupSkillDef.skillDescriptionToken = "FRIEZA_POWERUP_DESCRIPTION";
 			powerupSkillDef.skillName = "FRIEZA_POWERUP_NAME";
 			powerupSkillDef.skillNameToken = "FRIEZA_POWERUP_NAME";
 			ContentAddition.AddSkillDef(powerupSkillDef);

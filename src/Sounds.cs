@@ -4,7 +4,6 @@ using RoR2;
 
 using UnityEngine;
 
-using AK.Wwise;
 
 namespace Frieza
 {
