@@ -285,7 +285,7 @@ namespace Frieza
 				lunarItemMaxCoefficient = charConfig.Bind("Powerup: Lunar Item Max Coefficient", "Coefficient",
 				0.004f, "Random chance between 0 and this value.").Value,
 				
-				moddedTierItemCoefficient = charConfig.Bind("Powerup: Ki Spent", "Coefficient",
+				moddedTierItemCoefficient = charConfig.Bind("Powerup: Modded Tier Item", "Coefficient",
 				0.0025f, "").Value,
 				
 				baseDamageDealtCoefficient = charConfig.Bind("Powerup: Damage Dealt", "Coefficient",
@@ -545,7 +545,7 @@ namespace Frieza
 				lunarItemMaxCoefficient = charConfig.Bind("Powerup: Lunar Item Max Coefficient", "Coefficient",
 				0.004f, "Random chance between 0 and this value.").Value,
 
-				moddedTierItemCoefficient = charConfig.Bind("Powerup: Ki Spent", "Coefficient",
+				moddedTierItemCoefficient = charConfig.Bind("Powerup: Modded Tier Item", "Coefficient",
 				0.0025f, "").Value,
 
 				baseDamageDealtCoefficient = charConfig.Bind("Powerup: Damage Dealt", "Coefficient",
