@@ -25,10 +25,10 @@ namespace Frieza
 
             using (Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Frieza.Frieza.bnk"))
             {
-                byte[] array = new byte[manifestResourceStream.Length];
-                manifestResourceStream.Read(array, 0, array.Length);
+                byte[] bankBytes = new byte[manifestResourceStream.Length];
+                manifestResourceStream.Read(bankBytes, 0, bankBytes.Length);
                 // The bank bytes are handed to SoundAPI, which loads them into Wwise.
-                SoundAPI.SoundBanks.Add(array);
+                SoundAPI.SoundBanks.Add(bankBytes);
             }
         }
     }

@@ -746,12 +746,12 @@ namespace Frieza
 		{
 			SkillDef switchSkillDef = null;
 			SkillDef switchSkillDef2 = null;
-			SkillLocator component = characterPrefab.GetComponent<SkillLocator>();
-			AddPrimary(component);
-			AddSecondary(component);
-			AddUtility(component);
-			AddSpecial(component, out switchSkillDef);
-			AddSpecialAlt(component, out switchSkillDef2);
+			SkillLocator skillLocator = characterPrefab.GetComponent<SkillLocator>();
+			AddPrimary(skillLocator);
+			AddSecondary(skillLocator);
+			AddUtility(skillLocator);
+			AddSpecial(skillLocator, out switchSkillDef);
+			AddSpecialAlt(skillLocator, out switchSkillDef2);
 			SkillSwitchBehaviour skillSwitchBehaviour = characterPrefab.AddComponent<SkillSwitchBehaviour>();
 			skillSwitchBehaviour.specialSkillDefList = new List<SkillDef> { switchSkillDef, switchSkillDef2 };
 		}
