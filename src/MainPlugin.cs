@@ -165,7 +165,6 @@ namespace Frieza
 			// the main renderer, so the model needs at least one SkinnedMeshRenderer or this index
 			// fails.
 			Reflection.SetFieldValue(charModel, "mainSkinnedMeshRenderer", meshList[0]);
-			SkinnedMeshRenderer skinnedMeshRenderer = Reflection.GetFieldValue<SkinnedMeshRenderer>(charModel, "mainSkinnedMeshRenderer");
 
 			ModelSkinController skinController = frieza.AddComponent<ModelSkinController>();
 
@@ -425,7 +424,6 @@ namespace Frieza
 			charModel.temporaryOverlays = new List<TemporaryOverlay>();
 
 			Reflection.SetFieldValue(charModel, "mainSkinnedMeshRenderer", meshList[0]);
-			SkinnedMeshRenderer skinnedMeshRenderer = Reflection.GetFieldValue<SkinnedMeshRenderer>(charModel, "mainSkinnedMeshRenderer");
 
 			ModelSkinController skinController = frieza.AddComponent<ModelSkinController>();
 
