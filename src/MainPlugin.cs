@@ -444,7 +444,7 @@ namespace Frieza
 			body.rootMotionInMainState = false;
 			body.mainRootSpeed = 0;
 			// Move speed, jump and attack speed are not scaled; only durability, damage, crit and
-			// armor are. Example for Full Power (5): 550 health, 10 crit, 100 armor.
+			// armor are. Example for Full Power (5): 550 health, 5 crit, 100 armor.
 			body.baseMaxHealth = 110 * statconfig;
 			body.levelMaxHealth = 33 * statconfig;
 			body.baseRegen = 1.5f * statconfig;
